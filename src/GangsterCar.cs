@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// The player car; entering the "end" trigger finishes the level.
+/// </summary>
+public class GangsterCar : MonoBehaviour 
+{
+	GameManager gm;
+	// Use this for initialization
+	void Start () 
+	{
+		gm = GameObject.Find("Game Manager").GetComponent<GameManager>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+
+	}
+
+		public void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "end") 
+		{
+			Debug.Log("Level End");
+			// Cash is saved before LevelComplete, because LevelComplete deactivates this car when
+			// sound is on.
+			gm.SaveGameCash ();
+			gm.LevelComplete ();
+		}
+	}
+
+
+}
