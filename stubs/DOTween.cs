@@ -1,0 +1,2 @@
+// Stand-in for DOTween: the scripts only import its namespace.
+namespace DG.Tweening { }
