@@ -246,7 +246,7 @@ namespace UnityEngine
 			CallRunning("LateUpdate");
 		}
 
-		static List<MonoBehaviour> Behaviours() => objects.ToList().SelectMany(o => o.behaviours).ToList();
+		static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.behaviours).ToList();
 
 		static void Wake()
 		{
