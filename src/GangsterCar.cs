@@ -6,6 +6,8 @@ using UnityEngine;
 public class GangsterCar : MonoBehaviour 
 {
 	GameManager gm;
+	// Set on the first "end" trigger, so a finish credits its cash once.
+	bool finished;
 	// Use this for initialization
 	void Start () 
 	{
@@ -20,8 +22,9 @@ public class GangsterCar : MonoBehaviour
 
 		public void OnTriggerEnter(Collider other)
 	{
-		if (other.tag == "end") 
+		if (other.tag == "end" && !finished) 
 		{
+			finished = true;
 			Debug.Log("Level End");
 			// Cash is saved before LevelComplete, because LevelComplete deactivates this car when
 			// sound is on.

@@ -326,6 +326,8 @@ public class JobTests
 		Assert.False(GameObject.FindWithTag("gangster").GetComponent<EVP.VehicleAudio>().enabled);
 		Finish();
 		Assert.NotNull(GameObject.FindWithTag("gangster"));
+		Finish();
+		Assert.Equal(500, PlayerPrefs.GetInt("PlayerScore"));
 	}
 
 	[Fact]
