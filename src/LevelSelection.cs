@@ -112,7 +112,7 @@ public class LevelSelection : MonoBehaviour
 		leftbtn.interactable = false;
 		rightbtn.interactable = false;
 		// Re-enables both arrows after 1.2 s, which must not be shorter than the slide animation.
-		Invoke ("DisableButtons", 1.2f);
+		Invoke ("EnableButtons", 1.2f);
 		index++;
 		if (index > 9) {
 			index = 0;
@@ -171,7 +171,7 @@ public class LevelSelection : MonoBehaviour
 		leftbtn.interactable = true;
 		rightbtn.interactable = true;
 	}
-	void DisableButtons()
+	void EnableButtons()
 	{
 		leftbtn.interactable = true;
 		rightbtn.interactable = true;
@@ -181,7 +181,7 @@ public class LevelSelection : MonoBehaviour
 		ad.PlayOneShot (ac);
 		leftbtn.interactable = false;
 		rightbtn.interactable = false;
-		Invoke ("DisableButtons", 1.2f);
+		Invoke ("EnableButtons", 1.2f);
 		index--;
 		Debug.Log ("Index is " + index);
 		if (index < 0) {
