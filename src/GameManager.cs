@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour
 	int saved_cash;
 	Text cash_text;
 	public GameObject message;
-	Text newmessage;
+	Text message_text;
 	int level;
 	public Text total_cash;
 	/// <summary>
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
 		Invoke("camActive",1f);
 		level = LevelManager.level;
 		cash_text = GameObject.Find ("GameCash").GetComponent<Text> ();
-		newmessage = message.GetComponent<Text> ();
+		message_text = message.GetComponent<Text> ();
 		ShowGameCash ();
 		message.SetActive (false);
 		// Panel 0 is the in-game HUD; the other indexes used are pause 1, complete 2, busted 3,
@@ -236,7 +236,7 @@ public class GameManager : MonoBehaviour
 		GameObject.FindWithTag("MainCamera").GetComponent<AudioSource>().enabled = true;
 		ad.Play();
 		message.SetActive(true);
-		newmessage.text = "Busted";
+		message_text.text = "Busted";
 		activatingPanels(3);
 
 		if (level == 2) {
