@@ -138,8 +138,7 @@ public class GameManager : MonoBehaviour
 	public void SaveGameCash()
 	{
 		saved_cash = PlayerPrefs.GetInt("PlayerScore");
-		int second_level_cash = saved_cash+level_cash[level];
-		PlayerPrefs.SetInt ("PlayerScore",second_level_cash);
+		PlayerPrefs.SetInt ("PlayerScore",saved_cash+level_cash[level]);
 	}
 
 	public void ShowGameCash()
