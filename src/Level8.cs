@@ -9,7 +9,7 @@ public class Level8 : MonoBehaviour
 {
 	Transform starting_point;
 	Transform police_starting;
-	Transform gangsters;
+	Transform gangster;
 	Transform police;
 
 	public GameObject police2;
@@ -21,7 +21,7 @@ public class Level8 : MonoBehaviour
 	void Start () 
 	{
 		starting_point = GameObject.FindWithTag ("starting").GetComponent<Transform> ();
-		gangsters=GameObject.FindWithTag ("gangster").GetComponent<Transform> ();
+		gangster=GameObject.FindWithTag ("gangster").GetComponent<Transform> ();
 		police = GameObject.Find ("police_car1").GetComponent<Transform> ();
 		police_starting = GameObject.Find ("police_starting_point").GetComponent<Transform>();
 		police_starting2 = GameObject.Find ("police_2_starting_point").GetComponent<Transform>();
@@ -29,8 +29,8 @@ public class Level8 : MonoBehaviour
 
 		police2.SetActive (true);
 		police3.SetActive (true);
-		gangsters.position = starting_point.position;
-		gangsters.rotation = starting_point.rotation;
+		gangster.position = starting_point.position;
+		gangster.rotation = starting_point.rotation;
 		police.position = police_starting.position;
 		police2.GetComponent<Transform> ().position = police_starting2.position;
 		police3.GetComponent<Transform> ().position = police_starting3.position;
